@@ -78,13 +78,13 @@ namespace RemoteTrance
             IChannel chnChannel = ChannelServices.GetChannel(chn.ChannelName);
             if (chnChannel != null)
             {
-                bIsDestroyed = unregistChannel(chn);
+                bIsDestroyed = unregistChannel(chnChannel);
             }
             if (bIsDestroyed == true)
             {
                 try
                 {
-                    ChannelServices.RegisterChannel(chn, bSecurity);
+                    ChannelServices.RegisterChannel(chn, bSecurity && chn is ISecurableChannel);
                     bool bIsCheck = true;
                     //チャンネル登録の存在確認
                     int iTryCount = 10;
